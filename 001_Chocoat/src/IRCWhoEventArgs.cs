@@ -1,0 +1,79 @@
+namespace Chocoat
+{
+    using System;
+    using System.Globalization;
+
+    /// <summary>
+    /// IRCのWhoイベント引数クラスです。
+    /// </summary>
+    [SerializableAttribute()]
+    public sealed class IRCWhoEventArgs : IRCEventArgs
+    {
+        // ニックネームを保持する変数です。
+        private string nick;
+        // ホスト名を保持する変数です。
+        private string hostName;
+        // メッセージを保持する変数です。
+        private string message;
+
+        /// <summary>
+        /// 初期化
+        /// </summary>
+        /// <param name="settingServerName">使用しているサーバー名</param>
+        /// <param name="reValue">IRCのイベントに渡される戻り値</param>
+        public IRCWhoEventArgs(string settingServerName, string reValue)
+            : base(settingServerName)
+        {
+            // Unlike the other IRC event classes, this constructor is public, so callers outside
+            // the library can build it. reValue is read by position as nick, host and message.
+            // Fewer than three tokens throw IndexOutOfRangeException, and a null reValue throws
+            // NullReferenceException. Message takes only the token at index 2.
+            string[] splitText = reValue.Split(' ');
+            this.Nick = splitText[0];
+            this.HostName = splitText[1];
+            this.Message = splitText[2];
+        }
+
+        /// <summary>
+        /// ニックネームを取得します。
+        /// </summary>
+        public string Nick
+        {
+            get { return this.nick; }
+            private set { this.nick = value; }
+        }
+
+        /// <summary>
+        /// ホスト名を取得します。
+        /// </summary>
+        public string HostName
+        {
+            get { return this.hostName; }
+            private set { this.hostName = value; }
+        }
+
+        /// <summary>
+        /// メッセージを取得します。
+        /// </summary>
+        public string Message
+        {
+            get { return this.message; }
+            private set { this.message = value; }
+        }
+
+        /// <summary>
+        /// このインスタンスの文字列形式を取得します。
+        /// </summary>
+        /// <returns>このインスタンスの文字列形式</returns>
+        public override string ToString()
+        {
+            return string.Format(
+                CultureInfo.InstalledUICulture,
+                "SettingServerName:{0}, Nick:{1}, HostName:{2}, Message:{3}",
+                this.SettingServerName,
+                this.Nick,
+                this.HostName,
+                this.Message);
+        }
+    }
+}
