@@ -141,7 +141,6 @@ namespace Chocoat
 
 	#region デリゲート宣言
 
-	public delegate void MessageEventHandler(object sender,MessageEventArgs e);
 	public delegate void IRCActionEventHandler(object sender,IRCActionEventArgs e);
 	public delegate void IRCInviteEventHandler(object sender,IRCInviteEventArgs e);
 	public delegate void IRCIsonEventHandler(object sender,IRCIsonEventArgs e);
@@ -154,7 +153,6 @@ namespace Chocoat
 	public delegate void IRCQuitEventHandler(object sender,IRCQuitEventArgs e);
 	public delegate void IRCTopicEventHandler(object sender,IRCTopicEventArgs e);
 	public delegate void IRCWhoEventHandler(object sender,IRCWhoEventArgs e);
-	public delegate void IRCWhoisEventHandler(object sender,IRCWhoisEventArgs e);
 	public delegate void ScriptEventHandler(object sender,ScriptEventArgs e);
 	public delegate void NumericMessageEventHandler(object sender,NumericMessageEventArgs e);	
 	public delegate void ChocoaWindowEventHandler(object sender,ChocoaWindowEventArgs e);
