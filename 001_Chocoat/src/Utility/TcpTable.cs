@@ -86,7 +86,7 @@ namespace Chocoat.Utility
                             while (i < tableLength)
                             {
                                 // Row i starts at 4 + i * 20 bytes, so row 2 sits at offset 44.
-                                IntPtr rowPointer = new IntPtr(pointerBuffer.ToInt32() + 4 + (i * Marshal.SizeOf(typeof(NativeMethods.MIB_TCPROW))));
+                                IntPtr rowPointer = new IntPtr(pointerBuffer.ToInt64() + 4 + (i * Marshal.SizeOf(typeof(NativeMethods.MIB_TCPROW))));
                                 NativeMethods.MIB_TCPROW row = new NativeMethods.MIB_TCPROW();
                                 row = (NativeMethods.MIB_TCPROW)Marshal.PtrToStructure(rowPointer, typeof(NativeMethods.MIB_TCPROW));
                                 // The argument order differs from the native field order: dwState
