@@ -51,33 +51,29 @@ namespace Chocoat
             {
                 try
                 {
-                    // A null type means the ProgID is not registered on this machine, which also
-                    // leads to false.
-                    var type = Type.GetTypeFromProgID("CHOCOA.Application");
-                    if (type != null)
+                    // CreateObject activates the class registered under the ProgID; when none is
+                    // registered on this machine it throws, which also leads to false.
+                    _ccapi = Microsoft.VisualBasic.Interaction.CreateObject("CHOCOA.Application");
+                    if (_ccapi != null)
                     {
-                        _ccapi = Activator.CreateInstance(type);
-                        if (_ccapi != null)
+                        var container = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)_ccapi;
+                        // The event interface's own Guid attribute selects the connection
+                        // point, so the sink always matches the IChocoaEvents declaration;
+                        // attributes[0] expects that attribute to be present.
+                        var attributes = (System.Runtime.InteropServices.GuidAttribute[])typeof(IChocoaEvents).GetCustomAttributes(typeof(System.Runtime.InteropServices.GuidAttribute), false);
+                        var guid = new Guid(attributes[0].Value);
+                        System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint;
+                        container.FindConnectionPoint(ref guid, out connectionPoint);
+                        if (connectionPoint != null)
                         {
-                            var container = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)_ccapi;
-                            // The event interface's own Guid attribute selects the connection
-                            // point, so the sink always matches the IChocoaEvents declaration;
-                            // attributes[0] expects that attribute to be present.
-                            var attributes = (System.Runtime.InteropServices.GuidAttribute[])typeof(IChocoaEvents).GetCustomAttributes(typeof(System.Runtime.InteropServices.GuidAttribute), false);
-                            var guid = new Guid(attributes[0].Value);
-                            System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint;
-                            container.FindConnectionPoint(ref guid, out connectionPoint);
-                            if (connectionPoint != null)
-                            {
-                                // Advise registers this instance as the sink, so the client calls
-                                // the IChocoaEvents members below; the returned cookie identifies
-                                // that registration.
-                                connectionPoint.Advise(this, out _cookie);
-                            }
-                            // Start reports success even when no connection point is found; the
-                            // client can then still be driven, but no events reach this instance.
-                            return true;
+                            // Advise registers this instance as the sink, so the client calls
+                            // the IChocoaEvents members below; the returned cookie identifies
+                            // that registration.
+                            connectionPoint.Advise(this, out _cookie);
                         }
+                        // Start reports success even when no connection point is found; the
+                        // client can then still be driven, but no events reach this instance.
+                        return true;
                     }
                 }
                 catch
@@ -99,7 +95,11 @@ namespace Chocoat
             {
                 // Releasing the wrapper and clearing the field makes IsStart false, so every later
                 // call returns its default value until Start is called again.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(_ccapi);
+                // A client that runs as managed code is no COM wrapper and has nothing to release.
+                if (System.Runtime.InteropServices.Marshal.IsComObject(_ccapi))
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_ccapi);
+                }
                 _ccapi = null;
             }
         }
