@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+
+namespace Chocoat.DccSupport
+{
+    /// <summary>
+    /// アプリケーションのエントリ ポイントです
+    /// </summary>
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Form1());
+        }
+    }
+}
