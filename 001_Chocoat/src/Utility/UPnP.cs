@@ -170,29 +170,31 @@ namespace Chocoat.Utility
 
         private bool AddPortMapping(string protocol, int port, int leaseDuration, string description)
         {
-            foreach (Gateway gateway in this.Gateways)
+            // ポートマップは最初に応答したルーターに追加します。
+            if (this.Gateways.Count == 0)
             {
-                // このマシンからルーターへ向かう時のアドレスを内部クライアントにします。
-                IPAddress internalClient;
-                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
-                {
-                    socket.Connect(gateway.Address, gateway.ControlUrl.Port);
-                    internalClient = ((IPEndPoint)socket.LocalEndPoint).Address;
-                }
-
-                string portText = port.ToString(CultureInfo.InvariantCulture);
-                return Invoke(gateway, "AddPortMapping",
-                    "NewRemoteHost", string.Empty,
-                    "NewExternalPort", portText,
-                    "NewProtocol", protocol,
-                    "NewInternalPort", portText,
-                    "NewInternalClient", internalClient.ToString(),
-                    "NewEnabled", "1",
-                    "NewPortMappingDescription", description,
-                    "NewLeaseDuration", leaseDuration.ToString(CultureInfo.InvariantCulture)) != null;
+                return false;
             }
 
-            return false;
+            Gateway gateway = this.Gateways[0];
+            // このマシンからルーターへ向かう時のアドレスを内部クライアントにします。
+            IPAddress internalClient;
+            using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                socket.Connect(gateway.Address, gateway.ControlUrl.Port);
+                internalClient = ((IPEndPoint)socket.LocalEndPoint).Address;
+            }
+
+            string portText = port.ToString(CultureInfo.InvariantCulture);
+            return Invoke(gateway, "AddPortMapping",
+                "NewRemoteHost", string.Empty,
+                "NewExternalPort", portText,
+                "NewProtocol", protocol,
+                "NewInternalPort", portText,
+                "NewInternalClient", internalClient.ToString(),
+                "NewEnabled", "1",
+                "NewPortMappingDescription", description,
+                "NewLeaseDuration", leaseDuration.ToString(CultureInfo.InvariantCulture)) != null;
         }
 
         private bool DeletePortMapping(string protocol, IPAddress address, int externalPort)
