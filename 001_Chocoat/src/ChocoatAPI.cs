@@ -254,13 +254,13 @@ namespace Chocoat
 
 		/// <summary>
 		/// Splits on single spaces and expects nick, host, channel and mode as the first four
-		/// tokens. "a h #c +o" gives Mode "+o". Fewer tokens throw IndexOutOfRangeException, and a
-		/// null reValue throws. Extra tokens are dropped, so mode parameters after a space are
-		/// lost. Repeated spaces produce empty tokens that shift the fields.
+		/// tokens. "a h #c +o b" gives Mode "+o b": the mode takes the rest of the text, with its
+		/// parameters. Fewer tokens throw IndexOutOfRangeException, and a null reValue throws.
+		/// Repeated spaces produce empty tokens that shift the fields.
 		/// </summary>
 		internal IRCModeEventArgs(string settingServerName,string reValue):base(settingServerName)
 		{
-			string[] w=reValue.Split(' ');
+			string[] w=reValue.Split(new char[]{' '},4);
 					
 			this.Nick=w[0];
 			this.HostName=w[1];

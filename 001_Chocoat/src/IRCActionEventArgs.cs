@@ -28,10 +28,10 @@ namespace Chocoat
         {
             // reValue is read by position as nick, host, channel and message, split on single
             // spaces. Fewer than four tokens throw IndexOutOfRangeException, and a null reValue
-            // throws NullReferenceException. Message takes only the token at index 3, and later
-            // tokens are ignored. Doubled spaces produce empty tokens that shift every later
-            // field. For example, "nick1 host1 #room waves" gives Channel #room and Message waves.
-            string[] splitText = reValue.Split(' ');
+            // throws NullReferenceException. Message takes the rest of the text after the channel.
+            // Doubled spaces produce empty tokens that shift every later field. For example,
+            // "nick1 host1 #room waves hi" gives Channel #room and Message "waves hi".
+            string[] splitText = reValue.Split(new char[] { ' ' }, 4);
             this.Nick = splitText[0];
             this.HostName = splitText[1];
             this.Channel = splitText[2];

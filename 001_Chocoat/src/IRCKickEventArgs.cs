@@ -30,11 +30,11 @@ namespace Chocoat
         {
             // reValue is read by position as nick, host, channel, kicked user and comment, split
             // on single spaces. Fewer than five tokens throw IndexOutOfRangeException, and a null
-            // reValue throws NullReferenceException. Comment takes only the token at index 4, and
-            // later tokens are ignored. Doubled spaces produce empty tokens that shift every later
-            // field. For example, "nick1 host1 #room nick2 bye" gives KickedUser nick2 and Comment
-            // bye.
-            string[] splitText = reValue.Split(' ');
+            // reValue throws NullReferenceException. Comment takes the rest of the text after the
+            // kicked user. Doubled spaces produce empty tokens that shift every later field. For
+            // example, "nick1 host1 #room nick2 bye now" gives KickedUser nick2 and Comment
+            // "bye now".
+            string[] splitText = reValue.Split(new char[] { ' ' }, 5);
             this.Nick = splitText[0];
             this.HostName = splitText[1];
             this.Channel = splitText[2];

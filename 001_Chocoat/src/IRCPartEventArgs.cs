@@ -27,15 +27,16 @@ namespace Chocoat
             : base(settingServerName)
         {
             // reValue is read by position as nick, host, channel and comment, split on single
-            // spaces. Fewer than four tokens throw IndexOutOfRangeException, and a null reValue
-            // throws NullReferenceException. Comment takes only the token at index 3, and later
-            // tokens are ignored. Doubled spaces produce empty tokens that shift every later
-            // field. For example, "nick1 host1 #room bye" gives Channel #room and Comment bye.
-            string[] splitText = reValue.Split(' ');
+            // spaces. Fewer than three tokens throw IndexOutOfRangeException, and a null reValue
+            // throws NullReferenceException. Comment takes the rest of the text after the channel,
+            // or is empty when there is none. Doubled spaces produce empty tokens that shift every
+            // later field. For example, "nick1 host1 #room bye all" gives Channel #room and
+            // Comment "bye all".
+            string[] splitText = reValue.Split(new char[] { ' ' }, 4);
             this.Nick = splitText[0];
             this.HostName = splitText[1];
             this.Channel = splitText[2];
-            this.Comment = splitText[3];
+            this.Comment = splitText.Length > 3 ? splitText[3] : string.Empty;
         }
 
         /// <summary>

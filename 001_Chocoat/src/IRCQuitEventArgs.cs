@@ -25,14 +25,14 @@ namespace Chocoat
             : base(settingServerName)
         {
             // reValue is read by position as nick, host and message, split on single spaces. Fewer
-            // than three tokens throw IndexOutOfRangeException, and a null reValue throws
-            // NullReferenceException. Message takes only the token at index 2, and later tokens
-            // are ignored. For example, "nick1 host1 bye" gives Nick nick1, HostName host1 and
-            // Message bye.
-            string[] splitText = reValue.Split(' ');
+            // than two tokens throw IndexOutOfRangeException, and a null reValue throws
+            // NullReferenceException. Message takes the rest of the text after the host, or is
+            // empty when there is none. For example, "nick1 host1 bye all" gives Nick nick1,
+            // HostName host1 and Message "bye all".
+            string[] splitText = reValue.Split(new char[] { ' ' }, 3);
             this.Nick = splitText[0];
             this.HostName = splitText[1];
-            this.Message = splitText[2];
+            this.Message = splitText.Length > 2 ? splitText[2] : string.Empty;
         }
 
         /// <summary>

@@ -27,8 +27,8 @@ namespace Chocoat
             // Unlike the other IRC event classes, this constructor is public, so callers outside
             // the library can build it. reValue is read by position as nick, host and message.
             // Fewer than three tokens throw IndexOutOfRangeException, and a null reValue throws
-            // NullReferenceException. Message takes only the token at index 2.
-            string[] splitText = reValue.Split(' ');
+            // NullReferenceException. Message takes the rest of the text after the host.
+            string[] splitText = reValue.Split(new char[] { ' ' }, 3);
             this.Nick = splitText[0];
             this.HostName = splitText[1];
             this.Message = splitText[2];

@@ -17,10 +17,10 @@ namespace Chocoat
             : base(settingServerName)
         {
             // reValue must be non-null and split into at least three space-separated fields, or
-            // this throws. Only the first three fields are kept: "nick1 host1 away now" gives Nick
-            // "nick1", HostName "host1" and Message "away", and "now" is dropped. Two spaces in a
-            // row yield an empty field.
-            string[] revals = reValue.Split(' ');
+            // this throws. Message takes the rest of the text: "nick1 host1 away now" gives Nick
+            // "nick1", HostName "host1" and Message "away now". Two spaces in a row yield an empty
+            // field.
+            string[] revals = reValue.Split(new char[] { ' ' }, 3);
             Nick = revals[0]; HostName = revals[1]; Message = revals[2];
         }
 
