@@ -259,8 +259,12 @@ namespace Chocoat
         /// </summary>
         public void Stop()
         {
-            // This leaves Enable as it is, so Enable can read true while IsStart reads false.
-            _chocoatCore.Stop();
+            // This leaves Enable as it is, so Enable can read true while IsStart reads false. In
+            // design mode there is no core to stop.
+            if (_chocoatCore != null)
+            {
+                _chocoatCore.Stop();
+            }
         }
 
         /// <summary>

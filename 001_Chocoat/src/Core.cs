@@ -21,6 +21,11 @@ namespace Chocoat
         /// Cookie returned by Advise for the event sink registration.
         /// </summary>
         private int _cookie;
+
+        /// <summary>
+        /// Connection point the sink is registered with; Stop unregisters it there.
+        /// </summary>
+        private System.Runtime.InteropServices.ComTypes.IConnectionPoint _connectionPoint;
         private bool _disposed;
 
         #endregion
@@ -70,6 +75,7 @@ namespace Chocoat
                             // the IChocoaEvents members below; the returned cookie identifies
                             // that registration.
                             connectionPoint.Advise(this, out _cookie);
+                            _connectionPoint = connectionPoint;
                         }
                         // Start reports success even when no connection point is found; the
                         // client can then still be driven, but no events reach this instance.
@@ -79,8 +85,8 @@ namespace Chocoat
                 catch
                 {
                     // Any exception while creating or connecting the client is swallowed and turns
-                    // into a false return.
-                    ;
+                    // into a false return; a client already created is released again.
+                    this.Stop();
                 }
                 return false;
             }
@@ -93,6 +99,19 @@ namespace Chocoat
         {
             if (_ccapi != null)
             {
+                // The sink is unregistered first, so the client calls this instance no more.
+                if (_connectionPoint != null)
+                {
+                    try
+                    {
+                        _connectionPoint.Unadvise(_cookie);
+                    }
+                    catch (System.Runtime.InteropServices.COMException)
+                    {
+                        // A client that has already exited holds no sink to release.
+                    }
+                    _connectionPoint = null;
+                }
                 // Releasing the wrapper and clearing the field makes IsStart false, so every later
                 // call returns its default value until Start is called again.
                 // A client that runs as managed code is no COM wrapper and has nothing to release.
@@ -1007,6 +1026,8 @@ namespace Chocoat
                     // ExecuteScript leaves behind.
                     result = null;
                 }
+                // The function is registered anew on every call, so its service is deleted again.
+                DeleteScript(serverID, scriptServiceName);
             }
             return result;
         }

@@ -36,8 +36,14 @@ namespace Chocoat.Tests
             Assert.False(late.IsStart);
             ((ISupportInitialize)late).EndInit();
             Assert.True(late.IsStart);
+            var client = ChocoaApplication.Current;
+            late.SupportMessageEvent = true;
+            bool raised = false;
+            late.MessageEvent += (sender, e) => raised = true;
 
             late.Stop();
+            client.Fire(1, "friend", "#chocoa", "bob", "bob@host", (short)0, "after stop");
+            Assert.False(raised);
             Assert.False(late.IsStart);
             Assert.True(late.Enable);
             Assert.Null(late.Version);
@@ -52,6 +58,28 @@ namespace Chocoat.Tests
             Assert.True(plain.Start());
             Assert.Equal(2, plain.SettingServerCount);
             plain.Dispose();
+
+            // As the designer loads a saved Enable = false: no core in design mode.
+            var designed = new ChocoatComponents(new DesignContainer());
+            designed.Enable = false;
+            Assert.False(designed.Start());
+        }
+
+        private sealed class DesignContainer : Container
+        {
+            protected override ISite CreateSite(IComponent component, string name)
+            {
+                return new DesignSite { Component = component, Container = this };
+            }
+        }
+
+        private sealed class DesignSite : ISite
+        {
+            public IComponent Component { get; set; }
+            public IContainer Container { get; set; }
+            public bool DesignMode { get { return true; } }
+            public string Name { get; set; }
+            public object GetService(Type serviceType) { return null; }
         }
 
         [Fact]
