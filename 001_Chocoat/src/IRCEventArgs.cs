@@ -4,6 +4,7 @@ namespace Chocoat
     /// <summary>
     /// 共通のIRCイベント引数クラスです。
     /// </summary>
+    [SerializableAttribute()]
     public abstract class IRCEventArgs : EventArgs
     {
         // 使用しているサーバー名を保持する変数です。

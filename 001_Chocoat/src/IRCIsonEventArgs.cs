@@ -76,7 +76,7 @@ namespace Chocoat
             // Only the number of entries in NickList is written, not the names themselves.
             return string.Format(
                 CultureInfo.InstalledUICulture,
-                "SettingServerName:{0}, Nick:{1}, HostName:{2}, NickList:[{3}]}}",
+                "SettingServerName:{0}, Nick:{1}, HostName:{2}, NickList:[{3}]",
                 this.SettingServerName,
                 this.Nick,
                 this.HostName,

@@ -22,7 +22,7 @@ namespace Chocoat.Utility
             public const short NO_ERROR = 0;
             public const short ERROR_NOT_SUPPORTED = 50;
             public const short ERROR_INVALID_PARAMETER = 87;
-            public const short ERROR_INSUFFICIENT_BUFFER = 112;
+            public const short ERROR_INSUFFICIENT_BUFFER = 122;
 
             /// <summary>
             /// pdwSize passes the buffer size in and receives the required size back. A true bOrder
@@ -73,7 +73,7 @@ namespace Chocoat.Utility
 
                 try
                 {
-                    if (NativeMethods.GetTcpTable(pointerBuffer, ref bytes, false) != NativeMethods.ERROR_INSUFFICIENT_BUFFER)
+                    if (NativeMethods.GetTcpTable(pointerBuffer, ref bytes, false) == NativeMethods.ERROR_INSUFFICIENT_BUFFER)
                     {
                         pointerBuffer = Marshal.AllocHGlobal(bytes);
 
