@@ -271,7 +271,7 @@ namespace Chocoat.DccSupport
             // 
             this.numPort.Location = new System.Drawing.Point(133, 17);
             this.numPort.Maximum = new decimal(new int[] {
-            99999,
+            65535,
             0,
             0,
             0});
