@@ -5,7 +5,7 @@
 # 127.0.0.1 (WAN address 203.0.113.1, shown only) with UPnP's M-SEARCH pointed at it.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-app=002_ChocoatDccSupport/bin/Debug/net48
+app=ChocoatDccSupport/bin/Debug/net48
 cp stubs/ChocoaApplication/bin/Debug/net48/ChocoaApplication.dll "$app/"
 gcc -shared -fPIC -o "$app/libiphlpapi.so" stubs/iphlpapi/iphlpapi.c
 mono stubs/UPnPRouter/bin/Debug/net48/UPnPRouter.exe 1900 203.0.113.1 &
