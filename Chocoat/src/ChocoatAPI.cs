@@ -260,12 +260,12 @@ namespace Chocoat
 		/// </summary>
 		internal IRCModeEventArgs(string settingServerName,string reValue):base(settingServerName)
 		{
-			string[] w=reValue.Split(new char[]{' '},4);
+			string[] splitText=reValue.Split(new char[]{' '},4);
 					
-			this.Nick=w[0];
-			this.HostName=w[1];
-			this.Channel=w[2];
-			this.Mode=w[3];
+			this.Nick=splitText[0];
+			this.HostName=splitText[1];
+			this.Channel=splitText[2];
+			this.Mode=splitText[3];
 	
 		}// new
 
@@ -325,11 +325,11 @@ namespace Chocoat
 		/// </summary>
 		internal IRCInviteEventArgs(string settingServerName,string reValue):base(settingServerName)
 		{
-			string[] w=reValue.Split(' ');
+			string[] splitText=reValue.Split(' ');
 		
-			Nick=w[0];
-			HostName=w[1];
-			Channel=w[2];
+			Nick=splitText[0];
+			HostName=splitText[1];
+			Channel=splitText[2];
 
 		}// new
 
@@ -380,12 +380,12 @@ namespace Chocoat
 		/// gives Location (10,20) and Size 100x50. If the corners are swapped, the Size is
 		/// negative.
 		/// </summary>
-		internal ChocoaWindowEventArgs(string settingServerName,int windowState,int xtopLeft,int yTopLeft,int xBottomRight,int yBottomRight)
+		internal ChocoaWindowEventArgs(string settingServerName,int windowState,int xTopLeft,int yTopLeft,int xBottomRight,int yBottomRight)
 		{
 			SettingServerName=settingServerName;
 			WindowState=windowState;
-			Location=new Point(xtopLeft,yTopLeft);
-			Size=new Size(xBottomRight-xtopLeft,yBottomRight-yTopLeft);			
+			Location=new Point(xTopLeft,yTopLeft);
+			Size=new Size(xBottomRight-xTopLeft,yBottomRight-yTopLeft);			
 		}// new
 
 		public string SettingServerName
@@ -443,11 +443,11 @@ namespace Chocoat
 		/// </summary>
 		internal IRCNamesEventArgs(string settingServerName,string reValue):base(settingServerName)
 		{
-			string[] w=reValue.Split(' ');
+			string[] splitText=reValue.Split(' ');
 
-			Channel=w[0];
-			UserList=new string[w.Length-1];
-			Array.Copy(w,1,UserList,0,UserList.Length);
+			Channel=splitText[0];
+			UserList=new string[splitText.Length-1];
+			Array.Copy(splitText,1,UserList,0,UserList.Length);
 
 		}// new
 

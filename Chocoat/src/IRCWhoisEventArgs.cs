@@ -20,8 +20,8 @@ namespace Chocoat
             // this throws. Message takes the rest of the text: "nick1 host1 away now" gives Nick
             // "nick1", HostName "host1" and Message "away now". Two spaces in a row yield an empty
             // field.
-            string[] revals = reValue.Split(new char[] { ' ' }, 3);
-            Nick = revals[0]; HostName = revals[1]; Message = revals[2];
+            string[] splitText = reValue.Split(new char[] { ' ' }, 3);
+            Nick = splitText[0]; HostName = splitText[1]; Message = splitText[2];
         }
 
         /// <summary>

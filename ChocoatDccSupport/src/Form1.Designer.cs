@@ -24,7 +24,7 @@ namespace Chocoat.DccSupport
             this.btnAddMapping = new System.Windows.Forms.Button();
             this.numPort = new System.Windows.Forms.NumericUpDown();
             this.numLeaseDuration = new System.Windows.Forms.NumericUpDown();
-            this.cmdServerList = new System.Windows.Forms.ComboBox();
+            this.cmbServerList = new System.Windows.Forms.ComboBox();
             this.btnReload = new System.Windows.Forms.Button();
             this.txtChocoaNat = new System.Windows.Forms.TextBox();
             this.btnChocoaNat = new System.Windows.Forms.Button();
@@ -296,16 +296,16 @@ namespace Chocoat.DccSupport
             this.numLeaseDuration.Size = new System.Drawing.Size(64, 19);
             this.numLeaseDuration.TabIndex = 3;
             // 
-            // cmdServerList
+            // cmbServerList
             // 
-            this.cmdServerList.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this.cmbServerList.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.cmdServerList.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmdServerList.FormattingEnabled = true;
-            this.cmdServerList.Location = new System.Drawing.Point(14, 72);
-            this.cmdServerList.Name = "cmdServerList";
-            this.cmdServerList.Size = new System.Drawing.Size(182, 20);
-            this.cmdServerList.TabIndex = 1;
+            this.cmbServerList.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbServerList.FormattingEnabled = true;
+            this.cmbServerList.Location = new System.Drawing.Point(14, 72);
+            this.cmbServerList.Name = "cmbServerList";
+            this.cmbServerList.Size = new System.Drawing.Size(182, 20);
+            this.cmbServerList.TabIndex = 1;
             // 
             // btnReload
             // 
@@ -502,7 +502,7 @@ namespace Chocoat.DccSupport
             this.Controls.Add(label4);
             this.Controls.Add(this.btnReload);
             this.Controls.Add(groupBox1);
-            this.Controls.Add(this.cmdServerList);
+            this.Controls.Add(this.cmbServerList);
             this.Controls.Add(label2);
             this.DataBindings.Add(new System.Windows.Forms.Binding("Location", global::Chocoat.DccSupport.Properties.Settings.Default, "FormLocation", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.Location = global::Chocoat.DccSupport.Properties.Settings.Default.FormLocation;
@@ -523,7 +523,7 @@ namespace Chocoat.DccSupport
         }
 
         private ChocoatComponents compChocoat;
-        private System.Windows.Forms.ComboBox cmdServerList;
+        private System.Windows.Forms.ComboBox cmbServerList;
         private System.Windows.Forms.Button btnReload;
         private System.Windows.Forms.TextBox txtChocoaNat;
         private System.Windows.Forms.Button btnChocoaNat;

@@ -49,16 +49,16 @@ namespace Chocoat.DccSupport
         {
             // Clearing resets SelectedIndex to -1, so the NAT text stays empty when no server is
             // found.
-            this.cmdServerList.Items.Clear();
+            this.cmbServerList.Items.Clear();
 
             foreach (string title in this.compChocoat.GetConnectedServerList())
             {
-                this.cmdServerList.Items.Add(title);
+                this.cmbServerList.Items.Add(title);
             }
 
-            if (this.cmdServerList.Items.Count > 0)
+            if (this.cmbServerList.Items.Count > 0)
             {
-                this.cmdServerList.SelectedIndex = 0;
+                this.cmbServerList.SelectedIndex = 0;
             }
 
             this.btnChocoaNat.PerformClick();
@@ -73,9 +73,9 @@ namespace Chocoat.DccSupport
         {
             this.txtChocoaNat.Text = string.Empty;
 
-            if (this.cmdServerList.SelectedIndex != -1)
+            if (this.cmbServerList.SelectedIndex != -1)
             {
-                int threadID = this.compChocoat.FindServerID((string)this.cmdServerList.SelectedItem);
+                int threadID = this.compChocoat.FindServerID((string)this.cmbServerList.SelectedItem);
                 string usenat = this.compChocoat.GetVariable(threadID, "$usenat");
 
                 // Only the exact string "0" means NAT is off. Any other value is treated as on.
@@ -130,12 +130,12 @@ namespace Chocoat.DccSupport
                     DataRowView datarow = (DataRowView)this.dgvPortMapping.Rows[e.RowIndex].DataBoundItem;
                     // These casts assume the DataTable holds a string, an int and a string in
                     // these columns. Any other type or a DBNull throws InvalidCastException.
-                    string internalClient = (string)datarow.Row["RemoteAddress"];
+                    string remoteAddress = (string)datarow.Row["RemoteAddress"];
                     int externalPort = (int)datarow.Row["NewExternalPort"];
                     string protocol = (string)datarow.Row["NewProtocol"];
                     IPAddress ip = null;
 
-                    if (!IPAddress.TryParse(internalClient, out ip))
+                    if (!IPAddress.TryParse(remoteAddress, out ip))
                     {
                         MessageBox.Show("IPアドレスの取得に失敗しました。");
                         return;
@@ -173,13 +173,13 @@ namespace Chocoat.DccSupport
 
                         if (dr == DialogResult.Yes)
                         {
-                            if (!this.compChocoat.IsStart || this.cmdServerList.SelectedIndex == -1)
+                            if (!this.compChocoat.IsStart || this.cmbServerList.SelectedIndex == -1)
                             {
                                 MessageBox.Show("CHOCOAが見つからないか、サーバーが選択されていません。\r\nNAT変換は追加されませんでした。");
                                 return;
                             }
 
-                            int threadID = this.compChocoat.FindServerID((string)this.cmdServerList.SelectedItem);
+                            int threadID = this.compChocoat.FindServerID((string)this.cmbServerList.SelectedItem);
 
                             // Writing "0" to $usenat makes btnChocoaNat_Click show the not-in-use
                             // text instead of parsing $natip.
@@ -259,13 +259,13 @@ namespace Chocoat.DccSupport
 
                         // The mapping already exists on the router here. Returning leaves it in
                         // place and the client's NAT unchanged.
-                        if (!this.compChocoat.IsStart || this.cmdServerList.SelectedIndex == -1)
+                        if (!this.compChocoat.IsStart || this.cmbServerList.SelectedIndex == -1)
                         {
                             MessageBox.Show("ポートは追加しましたが、CHOCOAが見つからないか、サーバーが選択されていません。\r\nNAT変換は追加されませんでした。");
                             return;
                         }
 
-                        int threadID = this.compChocoat.FindServerID((string)this.cmdServerList.SelectedItem);
+                        int threadID = this.compChocoat.FindServerID((string)this.cmbServerList.SelectedItem);
 
                         this.compChocoat.SetVariable(threadID, "$usenat", "1");
                         this.compChocoat.SetVariable(threadID, "$natip", Chocoat.Utility.ChocoaIPConverter.ToInt32(wanAddress).ToString());

@@ -50,7 +50,7 @@ namespace Chocoat.Tests
         [Fact]
         public void LoadFillsServersNatWanAndMappings()
         {
-            ComboBox servers = Control<ComboBox>("cmdServerList");
+            ComboBox servers = Control<ComboBox>("cmbServerList");
             Assert.Equal(new object[] { "friend" }, servers.Items.Cast<object>().ToArray());
             Assert.Equal(0, servers.SelectedIndex);
             Assert.Equal("使わない設定です。", Control<TextBox>("txtChocoaNat").Text);
@@ -66,7 +66,7 @@ namespace Chocoat.Tests
         [Fact]
         public void ReloadReadsTheConnectedServersAgain()
         {
-            ComboBox servers = Control<ComboBox>("cmdServerList");
+            ComboBox servers = Control<ComboBox>("cmbServerList");
             servers.Items.Clear();
             Control<TextBox>("txtChocoaNat").Text = string.Empty;
 

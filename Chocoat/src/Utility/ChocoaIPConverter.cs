@@ -50,16 +50,16 @@ namespace Chocoat.Utility
         /// <summary>
         /// Chocoaサーバーで利用されているIPAddress型をIPAddress型に変換します。
         /// </summary>
-        /// <param name="chochoaIPAddress">Chocoaサーバーで利用されているIPAddress型の数値</param>
+        /// <param name="chocoaIPAddress">Chocoaサーバーで利用されているIPAddress型の数値</param>
         /// <returns>IPアドレス型</returns>
-        public static IPAddress ToIPAddress(int chochoaIPAddress)
+        public static IPAddress ToIPAddress(int chocoaIPAddress)
         {
             // The mask after each shift strips the sign extension of a negative input, so each
             // part stays in 0 to 255. For example, -1062731518 gives 192.168.1.2.
-            int b0 = chochoaIPAddress >> 24 & 0xff;
-            int b1 = chochoaIPAddress >> 16 & 0xff;
-            int b2 = chochoaIPAddress >> 8 & 0xff;
-            int b3 = chochoaIPAddress & 0xff;
+            int b0 = chocoaIPAddress >> 24 & 0xff;
+            int b1 = chocoaIPAddress >> 16 & 0xff;
+            int b2 = chocoaIPAddress >> 8 & 0xff;
+            int b3 = chocoaIPAddress & 0xff;
 
             string ipText = string.Format(
                 CultureInfo.InvariantCulture,
