@@ -585,8 +585,7 @@ namespace Chocoat
                 {
                     // Splitting an empty string gives one empty entry, so an empty channel list
                     // comes back as a one-element array, not an empty one.
-                    string[] list = ((string)args[1]).Split(new char[] { ' ' });
-                    return list;
+                    return ((string)args[1]).Split(new char[] { ' ' });
                 }
             }
             return new string[0];
@@ -606,8 +605,7 @@ namespace Chocoat
                 ParameterModifier[] mode = CreateParameterModifier(false, true, true, true);
                 if ((bool)InvokeMember("GetChanUserList", BindingFlags.InvokeMethod, args, mode))
                 {
-                    string[] list = ((string)args[2]).Split(new char[] { ' ' });
-                    return list;
+                    return ((string)args[2]).Split(new char[] { ' ' });
                 }
             }
             return new string[0];

@@ -107,9 +107,7 @@ namespace Chocoat.DccSupport
             Chocoat.Utility.UPnP upnp = new Chocoat.Utility.UPnP();
 
             this.txtWan.Text = upnp.GetWanAddress().ToString();
-            DataTable dt = upnp.GetPortMapping();
-
-            this.dgvPortMapping.DataSource = dt;
+            this.dgvPortMapping.DataSource = upnp.GetPortMapping();
         }
 
         /// <summary>

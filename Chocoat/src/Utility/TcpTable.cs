@@ -87,8 +87,7 @@ namespace Chocoat.Utility
                             {
                                 // Row i starts at 4 + i * 20 bytes, so row 2 sits at offset 44.
                                 IntPtr rowPointer = new IntPtr(pointerBuffer.ToInt64() + 4 + (i * Marshal.SizeOf(typeof(NativeMethods.MIB_TCPROW))));
-                                NativeMethods.MIB_TCPROW row = new NativeMethods.MIB_TCPROW();
-                                row = (NativeMethods.MIB_TCPROW)Marshal.PtrToStructure(rowPointer, typeof(NativeMethods.MIB_TCPROW));
+                                NativeMethods.MIB_TCPROW row = (NativeMethods.MIB_TCPROW)Marshal.PtrToStructure(rowPointer, typeof(NativeMethods.MIB_TCPROW));
                                 // The argument order differs from the native field order: dwState
                                 // is read first in the row but passed last.
                                 ret.List.Add(new TcpRow(row.dwLocalAddr, row.dwLocalPort, row.dwRemoteAddr, row.dwRemotePort, row.dwState));
